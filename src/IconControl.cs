@@ -34,8 +34,8 @@ public class IconControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Unlike Start this loop covers every element, including the last one.
-        for(int i = 0; i < iconObjects.Length; i++)
+        // Like Start this loop stops one short of the end: the player's icon is ShipControl's.
+        for(int i = 0; i < (iconObjects.Length - 1); i++)
         {
             setIconPosition(i);
             setIconRotation(i);
