@@ -185,7 +185,7 @@ namespace UnityEngine
     {
         public const float deltaTime = 0.02f;
         public static int frame;
-        public static double time => frame * (double)deltaTime;
+        public static double time => frame * 0.02;
 
         internal static readonly List<(MonoBehaviour behaviour, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static string sceneToLoad;
