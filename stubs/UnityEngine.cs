@@ -201,7 +201,7 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in ActiveBehaviours()) Awake(behaviour);
         }
 
-        // input runs after the Start calls and before the Updates, where the engine handles clicks.
+        // The input (a click) runs after the Start calls and before the Updates, where the engine handles clicks.
         public static void Frame(Action input = null)
         {
             frame++;
