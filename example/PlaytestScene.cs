@@ -11,16 +11,16 @@ public static class PlaytestScene
     private const int scaleDistance = 5;
     private const int zoomIncrement = 2;
 
-    private static readonly (string name, float semiMajorAxis, float rotationSpeed, float bodyScale, bool ellipticalOrbit)[] planets =
+    private static readonly (string name, float semiMajorAxis, float rotationSpeed, float bodyScale, bool ellipticalOrbit, float eccentricity)[] planets =
     {
-        ("Mercury", 30, 6, 1, false),
-        ("Venus", 55, 4, 1.8f, false),
-        ("Earth", 85, 3, 2, false),
-        ("Mars", 115, 2.4f, 2, false),
-        ("Jupiter", 170, 1.2f, 4, false),
-        ("Saturn", 240, 1.4f, 3.5f, true),
-        ("Uranus", 300, 0.5f, 2.6f, false),
-        ("Neptune", 360, 0.4f, 2.5f, false),
+        ("Mercury", 30, 6, 1, false, 0),
+        ("Venus", 55, 4, 1.8f, false, 0),
+        ("Earth", 85, 3, 2, false, 0),
+        ("Mars", 115, 2.4f, 2, false, 0),
+        ("Jupiter", 170, 1.2f, 4, false, 0),
+        ("Saturn", 240, 1.4f, 3.5f, true, 0.5f),
+        ("Uranus", 300, 0.5f, 2.6f, false, 0),
+        ("Neptune", 360, 0.4f, 2.5f, false, 0),
     };
 
     public static readonly List<Text> texts = new List<Text>();
@@ -66,6 +66,7 @@ public static class PlaytestScene
             orbit.rotationSpeed = planet.rotationSpeed;
             orbit.bodyScale = planet.bodyScale;
             orbit.ellipticalOrbit = planet.ellipticalOrbit;
+            orbit.eccentricity = planet.eccentricity;
             GameObject zone = new GameObject(planet.name + "Collision");
             zone.transform.parent = body.transform;
             zone.AddComponent<CircleCollider2D>();

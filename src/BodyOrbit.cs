@@ -17,6 +17,7 @@ public class BodyOrbit : MonoBehaviour
     public float rotationSpeed;
     public float semiMajorAxis;
     public bool ellipticalOrbit;
+    public float eccentricity;
 
     // Awake is called when the game is loaded
     private void Awake()
@@ -27,9 +28,8 @@ public class BodyOrbit : MonoBehaviour
     // Start is called just before any of the Update methods is called the first time
     private void Start()
     {
-        // Anything raised to the power 0 is 1, so the minor axis always equals the major axis and
-        // the elliptical path comes out as a circle.
-        semiMinorAxis = semiMajorAxis * (Mathf.Pow((1 - Mathf.Exp(2)), 0));
+        // b = a * sqrt(1 - e^2)
+        semiMinorAxis = semiMajorAxis * (Mathf.Pow((1 - Mathf.Pow(eccentricity, 2)), 0.5F));
 
         originX = 0;
         originY = 0;
@@ -87,9 +87,9 @@ public class BodyOrbit : MonoBehaviour
     */
     public float getTimeScale()
     {
-        // Returns degrees per second for circular orbits and the scaled radian rate for elliptical
-        // ones, so the icon spin tracks either kind.
-        if (ellipticalOrbit) return rotationSpeed * 0.01F;
+        // Returns degrees per second for either kind; the elliptical rate is scaled radians, turned
+        // into degrees, so the icon spin tracks the body.
+        if (ellipticalOrbit) return rotationSpeed * 0.01F * Mathf.Rad2Deg;
         else return rotationSpeed;
     }
 }

@@ -52,7 +52,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Exp(float power) => (float)Math.Exp(power);
+        public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Abs(float f) => Math.Abs(f);

@@ -97,12 +97,12 @@ public class GameTests
         var host = new Host();
         host.Run("50");
         host.Run("Equals 50");
-        // Mercury turns 6 degrees a second, Saturn (elliptical) 0.014 radians a second.
+        // Mercury turns 6 degrees a second, Saturn (elliptical, eccentricity 0.5) 0.014 radians a second.
         Vector3 mercury = GameObject.Find("Mercury").transform.position;
         Assert.Equal(30 * Math.Cos(18 * Math.PI / 180), mercury.x, 0.01);
         Assert.Equal(30 * Math.Sin(18 * Math.PI / 180), mercury.y, 0.01);
         Vector3 saturn = GameObject.Find("Saturn").transform.position;
-        Assert.Equal(240 * Math.Cos(0.042), saturn.x, 0.01);
+        Assert.Equal(240 * Math.Sqrt(0.75) * Math.Cos(0.042), saturn.x, 0.01);
         Assert.Equal(240 * Math.Sin(0.042), saturn.y, 0.01);
         Assert.Equal(4, GameObject.Find("Jupiter").transform.localScale.x);
     }
